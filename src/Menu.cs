@@ -193,6 +193,7 @@ public class Menu : MonoBehaviour {
 		}
 		
 		GUILayout.EndVertical ();
+		GUILayout.EndHorizontal ();
 		GUILayout.EndArea ();
 	}
 	
@@ -239,7 +240,9 @@ public class Menu : MonoBehaviour {
 	IEnumerator Submit () {
 		WWW www = new WWW ("highscore.example/query.php?action=set&username=" + WWW.EscapeURL (userName) + "&score=" + Score.getScore + "&death=" + Score.getdeaths);
 		yield return www;
-		scoreSubmit = true;
+		if (www.error == null) {
+			scoreSubmit = true;
+		}
 	}
 	
 	IEnumerator GetScores () {

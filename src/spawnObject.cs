@@ -8,10 +8,12 @@ public class spawnObject : MonoBehaviour {
 	
 	private bool waitForNextInstantiate = false;
 	private Vector3 localPosition;
+	private float waitTime;
 
 
 	void Start () {
 		localPosition = transform.localPosition;
+		waitTime = waitSeconds;
 	}
 	
 	
@@ -28,7 +30,7 @@ public class spawnObject : MonoBehaviour {
 			waitSeconds -= Time.deltaTime;
 			if (waitSeconds < 0) {
 				waitForNextInstantiate = false;
-				waitSeconds += 3.0f;
+				waitSeconds += waitTime;
 			}
 		}
 	}

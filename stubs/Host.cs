@@ -51,6 +51,9 @@ public static class Host {
 		if (w [0] == "enter")
 			Send (objects.Find (o => o.name == w [1]), "OnTriggerEnter2D", new Collider2D { tag = w [2] });
 		Send ("OnGUI");
+		if (GUILayout.open != 0)
+			Console.WriteLine ("GUI Error: " + GUILayout.open + " layout groups left open");
+		GUILayout.open = 0;
 		foreach (var e in running)
 			if (!e.MoveNext ())
 				MonoBehaviour.running.Remove (e);

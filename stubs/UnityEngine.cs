@@ -50,15 +50,16 @@ namespace UnityEngine {
 		public static string TextField (string text, params object[] options) { text = Input.typed ?? text; Console.WriteLine ("[" + text + "]"); return text; }
 		public static object Width (float w) => null;
 		public static object Height (float h) => null;
+		public static int open;
 		public static void Space (float s) {}
-		public static void BeginArea (Rect r) {}
-		public static void EndArea () {}
-		public static void BeginHorizontal () {}
-		public static void EndHorizontal () {}
-		public static void BeginVertical () {}
-		public static void EndVertical () {}
-		public static Vector2 BeginScrollView (Vector2 p) => p;
-		public static void EndScrollView () {}
+		public static void BeginArea (Rect r) => open++;
+		public static void EndArea () => open--;
+		public static void BeginHorizontal () => open++;
+		public static void EndHorizontal () => open--;
+		public static void BeginVertical () => open++;
+		public static void EndVertical () => open--;
+		public static Vector2 BeginScrollView (Vector2 p) { open++; return p; }
+		public static void EndScrollView () => open--;
 	}
 	public static class Input {
 		public static Vector3 mousePosition;
@@ -76,8 +77,10 @@ namespace UnityEngine {
 		public static void Quit () => quit = true;
 	}
 	public class WWW {
-		public string text;
-		public WWW (string url) { text = new HttpClient ().GetStringAsync ("http://" + url).Result; }
+		public string text, error;
+		public WWW (string url) {
+			try { text = new HttpClient ().GetStringAsync ("http://" + url).Result; } catch (Exception e) { error = e.Message; }
+		}
 		public static string EscapeURL (string s) => Uri.EscapeDataString (s);
 	}
 }

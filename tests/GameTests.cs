@@ -52,7 +52,9 @@ public class GameTests {
 	[Fact]
 	public void GameOverShowsTimeAndRetriesAndRetryCountsUntilANewRun () {
 		Play ("wait 5");
-		Assert.Contains ("Your time: 2.015625\nRetries: 0", Die ());
+		var screen = Die ();
+		Assert.Contains ("Your time: 2.015625\nRetries: 0", screen);
+		Assert.DoesNotContain ("GUI Error", screen);
 		Assert.Contains ("Your time: 2.015625", Play ("wait 1"));
 		Assert.Contains ("--- level 1\n(restart)", Play ("Retry", ""));
 		Assert.Contains ("Retries: 1", Play ("enter player Enemy"));
