@@ -33,7 +33,7 @@ public class Menu : MonoBehaviour {
 	
 	public Texture2D restartButton;
 	private Rect restartRect;
-	private bool test = false;
+	private bool exitChosen = false;
 	
 	void OnLevelWasLoaded () {
 		LevelExit.complete = false;
@@ -88,7 +88,7 @@ public class Menu : MonoBehaviour {
 				ShowCredits ();
 			}
 		} else {
-			if (PlayerControl.died || test) {
+			if (PlayerControl.died || exitChosen) {
 				ShowGameOver ();
 			} else if (LevelExit.complete == false) {
 				GUI.DrawTexture (restartRect, restartButton);
@@ -213,7 +213,7 @@ public class Menu : MonoBehaviour {
 	
 		GUILayout.BeginHorizontal ();
 		if (GUILayout.Button ("Exit")) {
-			test = true;
+			exitChosen = true;
 		} else if (Application.loadedLevel != 5) {	
 			if (GUILayout.Button ("Next Level")) {
 				Application.LoadLevel (Application.loadedLevel + 1);
